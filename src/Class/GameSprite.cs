@@ -115,6 +115,11 @@ public class GameSprite : Actor
 		height = h;
 	}
 	
+	public void SetXYWH(float x, float y, float w, float h){
+		SetXY(x,y);
+		SetWH(w,h);
+	}
+	
 	public void SetBounds(Bounds b){
 		m_mesh.bounds = b;
 	}

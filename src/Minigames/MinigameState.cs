@@ -1,0 +1,5 @@
+public enum MinigameState
+{
+	playing,
+	won
+}
