@@ -15,6 +15,7 @@ namespace UnityEngine
 
 		internal static HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
 		internal static string nextScene;
+		internal static string failedScene;
 		static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 
 		public static void Step(float deltaTime)
@@ -46,6 +47,7 @@ namespace UnityEngine
 		public static void Load(string name)
 		{
 			nextScene = null;
+			failedScene = null;
 			foreach (GameObject g in objects.ToArray())
 				Remove(g);
 			scene = name;

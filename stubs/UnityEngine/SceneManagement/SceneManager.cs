@@ -3,19 +3,14 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		static string failed;
-
 		public static void LoadScene(string sceneName)
 		{
 			if (Engine.scenes.ContainsKey(sceneName))
-			{
 				Engine.nextScene = sceneName;
-				failed = null;
-			}
-			else if (sceneName != failed)
+			else if (sceneName != Engine.failedScene)
 			{
 				Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
-				failed = sceneName;
+				Engine.failedScene = sceneName;
 			}
 		}
 	}
