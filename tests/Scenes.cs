@@ -13,7 +13,8 @@ public static class Scenes
 
 	public static void Fresh()
 	{
-		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "hubworld-tests");
+		File.Delete(Application.persistentDataPath + "/data.gd");
 		GameState.flags.Clear();
 		GameState.menustate = 0;
 		GameState.gotoZone = string.Empty;
