@@ -54,10 +54,10 @@ public static class Host
 			foreach (GameObject g in Engine.objects)
 			{
 				TextMesh t = g.GetComponent<TextMesh>();
-				if (t && t.text != (shown.GetValueOrDefault(t) ?? string.Empty))
-					Console.WriteLine("text: " + t.text.Replace("\n", "\n      "));
-				if (t)
-					shown[t] = t.text;
+				if (!t || t.text == (shown.GetValueOrDefault(t) ?? string.Empty))
+					continue;
+				Console.WriteLine("text: " + t.text.Replace("\n", "\n      "));
+				shown[t] = t.text;
 			}
 		}
 		string status = "status: " + Engine.scene;
