@@ -42,7 +42,7 @@ public class GameBase : MonoBehaviour
 			}
 			GameState.updatedAxes = true;
 		}
-		return (force || !GameState.lockinput) && GameState.axisStatus[s] * dir > 0 && lastAxisStatus[s] * dir <= 0;
+		return HandleAxis(s, dir, force) && lastAxisStatus[s] * dir <= 0;
 	}
 	
 	public GameSprite DefSprite(string path, int h, int v){
