@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -55,6 +56,22 @@ public class ActorTests
 		Assert.Equal(0, a.tweenState["x"], 3);
 		Host.Hold("", 1);
 		Assert.Equal(2, a.tweenState["x"], 3);
+	}
+
+	[Fact]
+	public void TweenDelaysKeepTheirFractionsWhereTheDecimalSeparatorIsAComma()
+	{
+		Actor a = NewActor();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		a.ApplyTweenDelay(0.5f, 0.5f, 0.5f, "linear", "y", "rel");
+		Host.Hold("", 0.5f);
+		Assert.Equal(0, a.tweenState["y"], 3);
+		Host.Hold("", 0.25f);
+		Assert.Equal(0.25f, a.tweenState["y"], 3);
+		Host.Hold("", 0.25f);
+		Assert.Equal(0.5f, a.tweenState["y"], 3);
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,8 @@ public class MinigameTests
 	public void ReachingTheBlueSquareWinsTheMinigame()
 	{
 		Scenes.Open("GetToGoal");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Assert.True(GameState.minigame);
 		GameSprite red = Quad(Color.red);
 		Assert.Equal(-4, red.tweenState["x"]);
@@ -30,5 +33,6 @@ public class MinigameTests
 		Assert.False(GameState.minigame);
 		Assert.Null(GameObject.Find("GameplayControl"));
 		Assert.Null(Quad(Color.red));
+		CultureInfo.CurrentCulture = culture;
 	}
 }

@@ -72,7 +72,7 @@ public class Actor : GameBase
 	}
 	
 	public void ApplyTweenDelay(float time, float delay, float value, string tween, string key, string mode){
-		cmd("sleep," + delay + ";" + tween + "," + time + ";" + (mode == "rel" ? "add" : "") + key + "," + value.ToString(CultureInfo.InvariantCulture));
+		cmd("sleep," + delay.ToString(CultureInfo.InvariantCulture) + ";" + tween + "," + time.ToString(CultureInfo.InvariantCulture) + ";" + (mode == "rel" ? "add" : "") + key + "," + value.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void cmd(string s){

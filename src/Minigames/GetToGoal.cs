@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class GetToGoal : Minigame
 {
@@ -50,7 +51,7 @@ public class GetToGoal : Minigame
 			ay -= 3 * Time.deltaTime;
 		}
 		
-		redQuad.Set("x," + ax + ";y," + ay);
+		redQuad.Set("x," + ax.ToString(CultureInfo.InvariantCulture) + ";y," + ay.ToString(CultureInfo.InvariantCulture));
 		
 		if(redQuad.HitTest(blueQuad)){
 			game_state = MinigameState.won;
