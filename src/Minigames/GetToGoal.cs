@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Globalization;
 
 public class GetToGoal : Minigame
 {
@@ -51,7 +50,7 @@ public class GetToGoal : Minigame
 			ay -= 3 * Time.deltaTime;
 		}
 		
-		redQuad.Set("x," + ax.ToString(CultureInfo.InvariantCulture) + ";y," + ay.ToString(CultureInfo.InvariantCulture));
+		redQuad.SetXY(ax, ay);
 		
 		if(redQuad.HitTest(blueQuad)){
 			game_state = MinigameState.won;
