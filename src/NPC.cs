@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class NPC : Character
@@ -65,8 +66,8 @@ public class NPC : Character
 		
 		if(name != "Trashchan" && name != "SpeakerBot")
 		{
-		chara.cmd("zoomx,"+(0.7692307974459868 + 0.02 * Mathf.Sin(poffset*PI*2f + GameState.Uptime()*PI*2f / pperiod))+
-		";zoomy,"+(0.7692307974459868 + 0.02 * Mathf.Cos(poffset*PI*2f + GameState.Uptime()*PI*2f / pperiod)));
+		chara.cmd("zoomx,"+(0.7692307974459868 + 0.02 * Mathf.Sin(poffset*PI*2f + GameState.Uptime()*PI*2f / pperiod)).ToString(CultureInfo.InvariantCulture)+
+		";zoomy,"+(0.7692307974459868 + 0.02 * Mathf.Cos(poffset*PI*2f + GameState.Uptime()*PI*2f / pperiod)).ToString(CultureInfo.InvariantCulture));
 		}
 			
 		hitbox.min = new Vector3(tweenState["x"]-1.75f, tweenState["y"]-3f, 0f);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -112,13 +113,17 @@ public class HubWorldTests
 	public void TownsfolkStandBreatheAndTheTrashchanWalksOnlyWithItsFlag()
 	{
 		Scenes.Open("HubWorld");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Host.Hold("", 0.5f);
 		NPC itGuy = Scenes.Find<NPC>("ITGuy");
 		Assert.Equal(17.56f, itGuy.tweenState["x"], 2);
 		Assert.Equal(1, itGuy.chara.tweenState["alpha"]);
 		float zoom = itGuy.chara.tweenState["zoomx"];
+		Assert.Equal(0.77f, zoom, 1);
 		Host.Hold("", 0.5f);
 		Assert.NotEqual(zoom, itGuy.chara.tweenState["zoomx"]);
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal(-1000, Scenes.Find<NPC>("Trashchan").tweenState["y"]);
 		Assert.Contains("Flag trashTalkM1 does not exist", Scenes.Errors.ToString());
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -27,8 +28,12 @@ public class IntroTests
 	[Fact]
 	public void TitleMenuShowsItsTextsOnePressAtATime()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Scenes.Open("Intro2");
 		Host.Hold("", 5);
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal(-0.25f, Scenes.Find<GameSprite>("menu/t2").tweenState["y"]);
 		Assert.Contains("text: Press Space to Continue", Scenes.Output.ToString());
 		Host.Hold("Space", 0.1f);
 		Host.Hold("", 3);

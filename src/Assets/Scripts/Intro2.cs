@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 public class Intro2 : ActorFrame {
 	GameSprite logo;
@@ -118,7 +119,7 @@ public class Intro2 : ActorFrame {
 		for (int x = 0; x < 5; x++) {
 			GameSprite t = DefSprite("menu/t"+(x+1),1,1);
 			mitems.Add(t);
-			t.Set("renderqueue,4001;y,"+(0.5f-x*0.75f));
+			t.Set("renderqueue,4001;y,"+(0.5f-x*0.75f).ToString(CultureInfo.InvariantCulture));
 			if (GameState.menustate == 1) {
 				t.Set("alpha",1.0f);
 			} else {
