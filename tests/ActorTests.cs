@@ -62,7 +62,6 @@ public class ActorTests
 	public void TweenDelaysKeepTheirFractionsWhereTheDecimalSeparatorIsAComma()
 	{
 		Actor a = NewActor();
-		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		a.ApplyTweenDelay(0.5f, 0.5f, 0.5f, "linear", "y", "rel");
 		Host.Hold("", 0.5f);
@@ -71,7 +70,6 @@ public class ActorTests
 		Assert.Equal(0.25f, a.tweenState["y"], 3);
 		Host.Hold("", 0.25f);
 		Assert.Equal(0.5f, a.tweenState["y"], 3);
-		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]

@@ -113,7 +113,6 @@ public class HubWorldTests
 	public void TownsfolkStandBreatheAndTheTrashchanWalksOnlyWithItsFlag()
 	{
 		Scenes.Open("HubWorld");
-		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Host.Hold("", 0.5f);
 		NPC itGuy = Scenes.Find<NPC>("ITGuy");
@@ -123,7 +122,6 @@ public class HubWorldTests
 		Assert.Equal(0.77f, zoom, 1);
 		Host.Hold("", 0.5f);
 		Assert.NotEqual(zoom, itGuy.chara.tweenState["zoomx"]);
-		CultureInfo.CurrentCulture = culture;
 		Assert.Equal(-1000, Scenes.Find<NPC>("Trashchan").tweenState["y"]);
 		Assert.Contains("Flag trashTalkM1 does not exist", Scenes.Errors.ToString());
 

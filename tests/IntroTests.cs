@@ -28,11 +28,9 @@ public class IntroTests
 	[Fact]
 	public void TitleMenuShowsItsTextsOnePressAtATime()
 	{
-		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Scenes.Open("Intro2");
 		Host.Hold("", 5);
-		CultureInfo.CurrentCulture = culture;
 		Assert.Equal(-0.25f, Scenes.Find<GameSprite>("menu/t2").tweenState["y"]);
 		Assert.Contains("text: Press Space to Continue", Scenes.Output.ToString());
 		Host.Hold("Space", 0.1f);

@@ -16,7 +16,6 @@ public class MinigameTests
 	public void ReachingTheBlueSquareWinsTheMinigame()
 	{
 		Scenes.Open("GetToGoal");
-		CultureInfo culture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Assert.True(GameState.minigame);
 		GameSprite red = Quad(Color.red);
@@ -33,6 +32,5 @@ public class MinigameTests
 		Assert.False(GameState.minigame);
 		Assert.Null(GameObject.Find("GameplayControl"));
 		Assert.Null(Quad(Color.red));
-		CultureInfo.CurrentCulture = culture;
 	}
 }
