@@ -58,7 +58,7 @@ public class Intro : ActorFrame {
 		SceneObject(scene2);
 		SceneObject(scene3);
 		
-		text = Instantiate(GameObject.Find("GameText"),this.transform,true) as GameObject;
+		text = Instantiate(GameObject.Find("GameText"),this.transform,true);
 		textActor = text.AddComponent<Actor>();
 		textActor.Set("renderqueue,4001;x,0;y,-2;zoomx,0.06;zoomy,0.06;alpha,0;");
 		textActor.SetLayer(5);

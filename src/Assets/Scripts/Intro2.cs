@@ -76,7 +76,7 @@ public class Intro2 : ActorFrame {
 		SceneObject(scene2);
 		SceneObject(scene3);
 		
-		text = Instantiate(GameObject.Find("GameText"),this.transform,true) as GameObject;
+		text = Instantiate(GameObject.Find("GameText"),this.transform,true);
 		textActor = text.AddComponent<Actor>();
 		textActor.Set("renderqueue,4001;x,0;y,-2;zoomx,0.06;zoomy,0.06;alpha,0;");
 		textActor.SetLayer(5);
@@ -86,7 +86,7 @@ public class Intro2 : ActorFrame {
 		text.GetComponent<SmartTextMesh>().MaxWidth = 12;
 		text.GetComponent<SmartTextMesh>().UnwrappedText = "Press Space to Continue";
 		
-		text2 = Instantiate(GameObject.Find("GameText"),this.transform,true) as GameObject;
+		text2 = Instantiate(GameObject.Find("GameText"),this.transform,true);
 		text2.GetComponent<TextMesh>().alignment = TextAlignment.Left;
 		textActor2 = text2.AddComponent<Actor>();
 		textActor2.Set("renderqueue,4001;x,8;y,-2;zoomx,0.06;zoomy,0.06;alpha,0;");
