@@ -1,6 +1,6 @@
-// The start: it does the Unity engine's part for the scenes whose classes are here. It builds a scene's
-// objects, runs frames at 60 a second with the keys typed on standard input, one step a line
-// (KEY[+KEY...] SECONDS, or wait SECONDS), and prints what the screen would show.
+// The host program: it does the Unity engine's part for the scenes whose classes are here. It builds
+// a scene's objects, runs frames at 60 a second with the keys typed on standard input, one step a
+// line (KEY[+KEY...] SECONDS, or wait SECONDS), and prints what the screen would show.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

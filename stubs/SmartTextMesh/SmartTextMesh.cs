@@ -1,6 +1,6 @@
-// A small working replacement for SmartTextMesh, a community script that is not this project's, written
-// from its callers: the TextMesh beside it shows UnwrappedText word-wrapped to MaxWidth. There is no font
-// to measure, so a character counts as characterSize times the object's x scale wide.
+// A small working replacement for SmartTextMesh, a community script that is not this project's: the
+// TextMesh beside it shows UnwrappedText word-wrapped to MaxWidth. There is no font to measure, so a
+// character counts as characterSize times the object's x scale wide.
 using System.Collections.Generic;
 using UnityEngine;
 
