@@ -119,7 +119,7 @@ public class HubWorldTests
 		Assert.Equal(17.56f, itGuy.tweenState["x"], 2);
 		Assert.Equal(1, itGuy.chara.tweenState["alpha"]);
 		float zoom = itGuy.chara.tweenState["zoomx"];
-		Assert.Equal(0.77f, zoom, 1);
+		Assert.InRange(zoom, 0.74f, 0.8f);
 		Host.Hold("", 0.5f);
 		Assert.NotEqual(zoom, itGuy.chara.tweenState["zoomx"]);
 		Assert.Equal(-1000, Scenes.Find<NPC>("Trashchan").tweenState["y"]);
