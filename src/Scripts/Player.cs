@@ -469,20 +469,20 @@ public class Player : Character {
 		if (HandleKeyDown(KeyCode.L)){
 			SaveLoad.Load ();
 		}
-		float shiftdir = 1;
+		float sprintFactor = 1;
 		if (HandleAxis("Sprint"))
 		{
 			if (GameState.cheats["FastRun"] > 0)
 			{
-				shiftdir = 4;
+				sprintFactor = 4;
 			}
 			else
 			{
-				shiftdir = 2.5f;
+				sprintFactor = 2.5f;
 			}
 		}
 
-		x += xspd*shiftdir*Mathf.Min(Time.deltaTime, 0.05f);
+		x += xspd*sprintFactor*Mathf.Min(Time.deltaTime, 0.05f);
 		hitWall = false;
 		for (int i = 0; i < gc.walls.Count; i++)
 		{
@@ -877,7 +877,7 @@ public class Player : Character {
 			{
 				if (Mathf.Abs(xspd) > 0)
 				{
-					if(shiftdir > 1.5f)
+					if(sprintFactor > 1.5f)
 					{
 						if (GameState.cheats["FastRun"] > 0)
 						{
