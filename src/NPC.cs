@@ -95,12 +95,13 @@ public class NPC : Character
 			}
 			
 			
-			if(TsunSpoken)
-			if(Mathf.Abs(tweenState["y"]-GameState.player.y) > 3f || Mathf.Abs(tweenState["x"]-GameState.player.x) > 5f)
-			TsunSpoken = false;
 			
 			
 		}
+		
+		if(TsunSpoken)
+		if(Mathf.Abs(tweenState["y"]-GameState.player.y) > 3f || Mathf.Abs(tweenState["x"]-GameState.player.x) > 5f)
+		TsunSpoken = false;
 		
 		msgbox.Set ("y", chara.height / 2 * chara.tweenState["zoomy"] + 0.3f);
 		

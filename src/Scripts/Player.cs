@@ -324,7 +324,7 @@ public class Player : Character {
 		if (onWall == true && currentanim != "climbWTop")
 		{
 			xspd = 0;
-			if (myWall.x > x || y+playerHeight+0.75f > myWall.y+myWall.h)
+			if (myWall.x > x)
 			{
 				if (!HandleAxis("Horizontal", -1))
 					getOffDelay = 0.3f;
